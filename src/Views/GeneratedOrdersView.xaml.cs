@@ -1,5 +1,7 @@
+using ChefOrderPro.Core;
 using ChefOrderPro.Services;
 using System;
+using System.Printing;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -10,11 +12,11 @@ public partial class GeneratedOrdersView : Page
     private readonly OrderService _orderService = new();
 
     /// <summary>
-    /// Orders are always generated for department 1 and the week starting today; nothing in this
-    /// page changes these fields.
+    /// Read from AppState on every load, so the page shows the department and week last chosen in
+    /// the orders page.
     /// </summary>
-    private int _departmentId = 1;
-    private DateTime _weekStart = DateTime.Today;
+    private int _departmentId;
+    private DateTime _weekStart;
 
     public GeneratedOrdersView()
     {
@@ -34,6 +36,9 @@ public partial class GeneratedOrdersView : Page
 
     private void GeneratedOrdersView_Loaded(object sender, RoutedEventArgs e)
     {
+        _departmentId = AppState.SelectedDepartmentId;
+        _weekStart = AppState.SelectedWeek;
+
         LoadOrders();
     }
 
@@ -63,19 +68,26 @@ public partial class GeneratedOrdersView : Page
 
     private void BtnWhatsApp_Click(object sender, RoutedEventArgs e)
     {
-        MessageBox.Show(
-            "Funzione WhatsApp in sviluppo.");
+        NavigationService?.Navigate(
+            new WhatsAppView());
     }
 
     private void BtnPdf_Click(object sender, RoutedEventArgs e)
     {
-        MessageBox.Show(
-            "Esportazione PDF in sviluppo.");
+        // The PDF printer asks where to save the file.
+        var dialog = new PrintDialog
+        {
+            PrintQueue = new LocalPrintServer().GetPrintQueue("Microsoft Print to PDF")
+        };
+
+        dialog.PrintVisual(icDays, "Ordini generati");
     }
 
     private void BtnPrint_Click(object sender, RoutedEventArgs e)
     {
-        MessageBox.Show(
-            "Stampa in sviluppo.");
+        var dialog = new PrintDialog();
+
+        if (dialog.ShowDialog() == true)
+            dialog.PrintVisual(icDays, "Ordini generati");
     }
 }

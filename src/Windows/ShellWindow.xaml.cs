@@ -58,6 +58,14 @@ public partial class ShellWindow : Window
             new OrdersView());
     }
 
+    private void BtnGeneratedOrders_Click(
+        object sender,
+        RoutedEventArgs e)
+    {
+        MainFrame.Navigate(
+            new GeneratedOrdersView());
+    }
+
     private void BtnWhatsApp_Click(
         object sender,
         RoutedEventArgs e)

@@ -82,6 +82,27 @@ namespace ChefOrderPro.Tests
         }
 
         [Fact]
+        public void GeneratedOrders_SkipDaysWithNothingOrdered_AndSortSuppliersByName()
+        {
+            AddProduct("Zucchine", 1, 1);
+            AddProduct("Mozzarella", 1, 2);
+            AddProduct("Panna", 2, 2);
+            var rows = _orders.GetWeeklyOrders(1, Week).Concat(_orders.GetWeeklyOrders(2, Week)).ToList();
+            rows.Single(r => r.ProductName == "Zucchine").Friday = 2;
+            rows.Single(r => r.ProductName == "Mozzarella").Friday = 1.5;
+            rows.Single(r => r.ProductName == "Panna").Friday = 3;
+            rows.Single(r => r.ProductName == "Panna").Tuesday = -1;
+            _orders.SaveWeeklyOrders(rows, Week);
+
+            DayOrder friday = Assert.Single(_orders.GenerateOrders(1, Week));
+
+            Assert.Equal("Venerdì", friday.DayName);
+            Assert.Equal(new[] { "Caseificio", "Ortofrutta" }, friday.Suppliers.Select(s => s.SupplierName));
+            Assert.Equal(new[] { ("Mozzarella", 1.5, "kg"), ("Panna", 3.0, "kg") }, friday.Suppliers[0].Products.Select(p => (p.ProductName, p.Quantity, p.Unit)));
+            Assert.Equal(("Zucchine", 2.0), (friday.Suppliers[1].Products[0].ProductName, friday.Suppliers[1].Products[0].Quantity));
+        }
+
+        [Fact]
         public void WhatsAppOrders_OneMessagePerDayAndSupplier_SignedAndOrderedByWeekday()
         {
             AddProduct("Zucchine", 1, 1);
