@@ -453,9 +453,8 @@ ORDER BY
 return orders;
         }
         /// <summary>
-        /// The detail filter uses WeekStart, department and supplier but not ClosedDate. If a week
-        /// was archived more than once, the rows of every archive of that week come back together,
-        /// even though GetHistoryOrders listed them as separate orders.
+        /// The detail filter uses WeekStart, ClosedDate, department and supplier, so a week archived
+        /// more than once returns only the rows of the archive that GetHistoryOrders listed.
         /// </summary>
         public List<HistoryRow> GetHistoryOrderDetails(HistoryOrder order)
         {
@@ -487,6 +486,7 @@ ON D.Id = H.DepartmentId
 
 WHERE
     H.WeekStart = @WeekStart
+AND H.ClosedDate = @ClosedDate
 AND H.DepartmentId = @DepartmentId
 AND H.SupplierId = @SupplierId
 
@@ -494,6 +494,7 @@ ORDER BY H.ProductName;";
             using var command = connection.CreateCommand();
             command.CommandText = sql;
             command.Parameters.AddWithValue("@WeekStart",order.WeekStart.ToString("yyyy-MM-dd"));
+            command.Parameters.AddWithValue("@ClosedDate",order.ClosedDate.ToString("yyyy-MM-dd HH:mm:ss"));
             command.Parameters.AddWithValue("@DepartmentId",order.DepartmentId);
             command.Parameters.AddWithValue("@SupplierId",order.SupplierId);
             using var reader = command.ExecuteReader();

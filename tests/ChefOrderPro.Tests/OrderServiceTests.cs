@@ -79,6 +79,14 @@ namespace ChefOrderPro.Tests
             _orders.ClearWeek(Week);
             Assert.All(_orders.GetWeeklyOrders(1, Week), r => Assert.Equal(0.0, r.Tuesday));
             Assert.Equal(3, _orders.GetHistoryOrders().Sum(h => h.ProductCount));
+
+            // Closing the same week again lists a second archive, whose details hold its own rows only.
+            TestDatabase.Execute("UPDATE WeeklyOrderHistory SET ClosedDate = '2026-12-13 09:00:00';");
+            _orders.ArchiveWeek(_orders.GetWeeklyOrders(1, Week), Week);
+            var archives = _orders.GetHistoryOrders().Where(h => h.SupplierName == "Ortofrutta").ToList();
+            Assert.Equal(2, archives.Count);
+            Assert.All(archives, a => Assert.Equal(2, _orders.GetHistoryOrderDetails(a).Count));
+            Assert.All(_orders.GetHistoryOrderDetails(archives[0]), d => Assert.Equal(0.0, d.Tuesday));
         }
 
         [Fact]
