@@ -20,6 +20,11 @@ namespace ChefOrderPro.Views
         /// </summary>
         private List<OrderRow> _orders = new List<OrderRow>();
 
+        /// <summary>
+        /// The week _orders was loaded for; saves use it, since the picker may have moved since.
+        /// </summary>
+        private DateTime _ordersWeek = DateTime.Today;
+
         public OrdersView()
         {
             InitializeComponent();
@@ -69,6 +74,7 @@ namespace ChefOrderPro.Views
                 departmentId,
                 week
             );
+            _ordersWeek = week;
 
             // Resetting to null forces the grid to rebind, because the same list type would not
             // otherwise refresh.
@@ -84,7 +90,7 @@ namespace ChefOrderPro.Views
             {
                 _orderService.SaveWeeklyOrders(
                     _orders,
-                    dpWeek.SelectedDate ?? DateTime.Today
+                    _ordersWeek
                 );
             }
 
@@ -96,7 +102,7 @@ namespace ChefOrderPro.Views
             // Orders are saved before navigating so the next page reads the current quantities.
             _orderService.SaveWeeklyOrders(
                 _orders,
-                dpWeek.SelectedDate ?? DateTime.Today
+                _ordersWeek
             );
 
             NavigationService?.Navigate(
@@ -120,7 +126,7 @@ namespace ChefOrderPro.Views
             // Order matters: save, then archive the saved rows, then clear the week; clearing
             // first would archive nothing persisted.
             DateTime week =
-                dpWeek.SelectedDate ?? DateTime.Today;
+                _ordersWeek;
 
             // Salva settimana corrente
             _orderService.SaveWeeklyOrders(
