@@ -64,6 +64,12 @@ namespace ChefOrderPro.Views
                 return;
             }
 
+            if (string.IsNullOrWhiteSpace(txtDepartment.Text))
+            {
+                MessageBox.Show("Inserisci il nome del reparto.");
+                return;
+            }
+
             // The selected object is changed in place before the update; the reload then replaces
             // it.
             _selectedDepartment.Name = txtDepartment.Text.Trim();
