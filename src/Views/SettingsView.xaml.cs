@@ -14,22 +14,20 @@ namespace ChefOrderPro.Views
         {
             InitializeComponent();
 
-            // The signature is stored under the "WhatsAppSignature" key even though the text box
-            // is named txtUserName.
-            txtUserName.Text =
+            txtSignature.Text =
                 _databaseService.GetSetting(
                     "WhatsAppSignature"
                 );
         }
 
-        private void BtnSaveUser_Click(
+        private void BtnSaveSignature_Click(
             object sender,
             RoutedEventArgs e)
         {
             // The text is trimmed before saving, so leading or trailing spaces are never stored.
             _databaseService.SaveSetting(
                 "WhatsAppSignature",
-                txtUserName.Text.Trim()
+                txtSignature.Text.Trim()
             );
 
             MessageBox.Show(
@@ -85,10 +83,7 @@ namespace ChefOrderPro.Views
             // instead of the exception escaping.
             try
             {
-                var databaseService =
-                    new DatabaseService();
-
-                databaseService.ResetDatabase();
+                _databaseService.ResetDatabase();
 
                 MessageBox.Show(
 
