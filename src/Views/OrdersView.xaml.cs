@@ -38,8 +38,8 @@ namespace ChefOrderPro.Views
 
             cmbDepartment.SelectionChanged += CmbDepartment_SelectionChanged;
 
-            btnAggiorna.Click += BtnGeneraOrdini_Click;
-            btnSalva.Click += BtnChiudiSettimana_Click;
+            btnGeneraOrdini.Click += BtnGeneraOrdini_Click;
+            btnChiudiSettimana.Click += BtnChiudiSettimana_Click;
         }
 
         private void OrdersView_Loaded(object sender, RoutedEventArgs e)
