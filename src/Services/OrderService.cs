@@ -128,7 +128,7 @@ ORDER BY
             List<OrderRow> orders=GetAllWeeklyOrders(weekStart);
             string[] days={"Lunedì","Martedì","Mercoledì","Giovedì","Venerdì","Sabato","Domenica"};
             List<DayOrder> result=new();
-            for(int i=0;i<7;i++)
+            for(int i=0;i<days.Length;i++)
             {
                 Dictionary<string,SupplierOrder> suppliers=new();
                 foreach(OrderRow order in orders)
@@ -168,11 +168,11 @@ ORDER BY
         {
             List<OrderRow> orders = GetAllWeeklyOrders(weekStart);
             DatabaseService database = new();
-            string? signature = database.GetSetting("WhatsAppSignature");
-            Dictionary<int, Supplier> suppliersById = new DatabaseService().GetSuppliers().ToDictionary(s => s.Id);
+            string signature = database.GetSetting("WhatsAppSignature");
+            Dictionary<int, Supplier> suppliersById = database.GetSuppliers().ToDictionary(s => s.Id);
             string[] days= {"Lunedì","Martedì","Mercoledì","Giovedì","Venerdì","Sabato","Domenica"};
             List<WhatsAppOrder> result=new();
-            for(int day=0;day<7;day++)
+            for(int day=0;day<days.Length;day++)
             {
                 foreach(var supplierGroup in orders.Select(o=>new
 {
