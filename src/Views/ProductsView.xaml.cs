@@ -245,7 +245,7 @@ namespace ChefOrderPro.Views
                 txtName.Text = product.Name;
 
                 txtNotes.Text =
-                    product.Notes ?? string.Empty;
+                    product.Notes;
 
                 cmbDepartment.SelectedValue =
                     product.DepartmentId;
