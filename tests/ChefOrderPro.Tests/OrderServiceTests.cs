@@ -95,7 +95,7 @@ namespace ChefOrderPro.Tests
             AddProduct("Zucchine", 1, 1);
             AddProduct("Mozzarella", 1, 2);
             AddProduct("Panna", 2, 2);
-            var rows = _orders.GetWeeklyOrders(1, Week).Concat(_orders.GetWeeklyOrders(2, Week)).ToList();
+            var rows = _orders.GetAllWeeklyOrders(Week);
             rows.Single(r => r.ProductName == "Zucchine").Friday = 2;
             rows.Single(r => r.ProductName == "Mozzarella").Friday = 1.5;
             rows.Single(r => r.ProductName == "Panna").Friday = 3;
@@ -116,7 +116,7 @@ namespace ChefOrderPro.Tests
             AddProduct("Zucchine", 1, 1);
             AddProduct("Melanzane", 1, 1);
             AddProduct("Mozzarella", 2, 2);
-            var rows = _orders.GetWeeklyOrders(1, Week).Concat(_orders.GetWeeklyOrders(2, Week)).ToList();
+            var rows = _orders.GetAllWeeklyOrders(Week);
             rows.Single(r => r.ProductName == "Zucchine").Wednesday = 2;
             rows.Single(r => r.ProductName == "Melanzane").Wednesday = 3;
             rows.Single(r => r.ProductName == "Mozzarella").Monday = 5;
